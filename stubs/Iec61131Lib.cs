@@ -25,78 +25,59 @@ namespace System.Iec61131Lib
 	{
 	}
 
-	public class TON
+	public class TimerBlock
 	{
 		public bool IN, Q;
 		public uint PT;
-		bool running;
-		uint start;
+		protected bool M;
+		protected uint start;
 
 		public void __Init()
 		{
-			IN = Q = running = false;
+			IN = Q = M = false;
 			PT = start = 0;
 		}
 
+		protected bool Elapsed => Runtime.Clock - start >= PT;
+	}
+
+	public class TON : TimerBlock
+	{
 		public void __Process()
 		{
-			if (IN && !running)
+			if (IN && !M)
 			{
-				running = true;
 				start = Runtime.Clock;
 			}
-			running = IN;
-			Q = IN && Runtime.Clock - start >= PT;
+			M = IN;
+			Q = IN && Elapsed;
 		}
 	}
 
-	public class TOF
+	public class TOF : TimerBlock
 	{
-		public bool IN, Q;
-		public uint PT;
-		bool running;
-		uint start;
-
-		public void __Init()
-		{
-			IN = Q = running = false;
-			PT = start = 0;
-		}
-
 		public void __Process()
 		{
-			if (!IN && Q && !running)
+			if (!IN && Q && !M)
 			{
-				running = true;
 				start = Runtime.Clock;
 			}
-			running = !IN && Q;
-			Q = IN || running && Runtime.Clock - start < PT;
+			M = !IN && Q;
+			Q = IN || M && !Elapsed;
 		}
 	}
 
-	public class TP
+	public class TP : TimerBlock
 	{
-		public bool IN, Q;
-		public uint PT;
-		bool lastIN;
-		uint start;
-
-		public void __Init()
-		{
-			IN = Q = lastIN = false;
-			PT = start = 0;
-		}
-
 		public void __Process()
 		{
-			if (IN && !lastIN && !Q)
+			if (IN && !M && !Q)
 			{
 				Q = true;
 				start = Runtime.Clock;
 			}
-			lastIN = IN;
-			Q = Q && Runtime.Clock - start < PT;
+			M = IN;
+			Q = Q && !Elapsed;
 		}
 	}
 
@@ -127,16 +108,19 @@ namespace System.Iec61131Lib
 		}
 	}
 
-	public class R_TRIG
+	public class EdgeBlock
 	{
 		public bool CLK, Q;
-		bool lastCLK;
+		protected bool lastCLK;
 
 		public void __Init()
 		{
 			CLK = Q = lastCLK = false;
 		}
+	}
 
+	public class R_TRIG : EdgeBlock
+	{
 		public void __Process()
 		{
 			Q = CLK && !lastCLK;
@@ -144,16 +128,8 @@ namespace System.Iec61131Lib
 		}
 	}
 
-	public class F_TRIG
+	public class F_TRIG : EdgeBlock
 	{
-		public bool CLK, Q;
-		bool lastCLK;
-
-		public void __Init()
-		{
-			CLK = Q = lastCLK = false;
-		}
-
 		public void __Process()
 		{
 			Q = !CLK && lastCLK;

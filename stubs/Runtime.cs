@@ -9,7 +9,7 @@ namespace ProConOS_eCLR
 	public unsafe class Runtime
 	{
 		public static uint Clock;
-		public readonly FillingBypassController Program = new FillingBypassController();
+		readonly FillingBypassController Program = new FillingBypassController();
 
 		public Runtime()
 		{

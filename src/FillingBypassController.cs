@@ -98,7 +98,7 @@ namespace ProConOS_eCLR
 			this.timerOffResetCounter.IN = ResGlobalVars.iCountedBottlesFillingBypass >= (*ResGlobalVars.__R).iAmountOfBottlesForThisMachine;
 			this.timerOffResetCounter.PT = (System.UInt32)100;
 			this.timerOffResetCounter.__Process();
-			this.countBottles.RESET = this.timerOffResetCounter.Q;
+			this.countBottles.RESET = this.timerOffResetCounter.Q | !ResGlobalVars.bFillingBypass_Started;
 			// bottle count for speed
 			this.countBottles.PV = (*ResGlobalVars.__R).iAmountOfBottlesForThisMachine;
 			this.countBottles.__Process();

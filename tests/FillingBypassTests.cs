@@ -39,8 +39,9 @@ namespace ProConOS_eCLR
 		[Fact]
 		public void CountsBottlesThenStep1AfterCollectionTime()
 		{
-			runtime.Step("iAmountOfBottlesForThisMachine=2 tInfeedBottleCollectionTimer=500 bDoFillingByPass=1 IP_1=1 ICM_1=1 IB_1=1");
-			runtime.Step("ICM_2=1");
+			runtime.Step("iAmountOfBottlesForThisMachine=2 tInfeedBottleCollectionTimer=500 IP_1=1 ICM_1=1 IB_1=1 ICM_2=1");
+			runtime.Step("ICM_2=0 200");
+			runtime.Step("bDoFillingByPass=1 ICM_2=1");
 			runtime.Step("ICM_2=0");
 			runtime.Step("ICM_2=1 200");
 			Assert.Equal(1, ResGlobalVars.iCountedBottlesFillingBypass);

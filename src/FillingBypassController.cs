@@ -90,13 +90,13 @@ namespace ProConOS_eCLR
 			this.fbRTRIGbottleCount.__Process();
 			// convert it to a 200 ms pulse to avoid false positives when the conveyor is stopped
 			this.FalsePositivePulse.IN = this.fbRTRIGbottleCount.Q;
-			this.FalsePositivePulse.PT = (System.UInt32)200;
+			this.FalsePositivePulse.PT = 200;
 			this.FalsePositivePulse.__Process();
 			// count the bottles
 			this.countBottles.CU = this.FalsePositivePulse.Q;
 			// reset counter to keep clean when not in sequence
 			this.timerOffResetCounter.IN = ResGlobalVars.iCountedBottlesFillingBypass >= (*ResGlobalVars.__R).iAmountOfBottlesForThisMachine;
-			this.timerOffResetCounter.PT = (System.UInt32)100;
+			this.timerOffResetCounter.PT = 100;
 			this.timerOffResetCounter.__Process();
 			this.countBottles.RESET = this.timerOffResetCounter.Q | !ResGlobalVars.bFillingBypass_Started;
 			// bottle count for speed

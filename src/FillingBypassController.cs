@@ -133,7 +133,7 @@ namespace ProConOS_eCLR
 			this.InfeedCylinderPushTimer.__Process();
 			this.__temp_3 = InfeedCylinderPushTimer.Q & !ResGlobalVars.ICM_1;
 			// Always true, so ICM_2 has no effect on the step 3 transition.
-			this.__temp_4 = !ResGlobalVars.ICM_2 | (ResGlobalVars.ICM_2);
+			this.__temp_4 = !ResGlobalVars.ICM_2 | ResGlobalVars.ICM_2;
 			this.__temp_5 = (__temp_3 & __temp_4 & !ResGlobalVars.INP_1);
 			if (this.__temp_5) {
 				ResGlobalVars.bBypassStep_3 = true;
@@ -146,7 +146,7 @@ namespace ProConOS_eCLR
 				ResGlobalVars.bOKtoEjectBottles = true;
 			}
 			// Resets the ejection sequence
-			if ((ResGlobalVars.bFillingBypass_Started & ResGlobalVars.bOKtoEjectBottles & ResGlobalVars.IP_2)) {
+			if (ResGlobalVars.bFillingBypass_Started & ResGlobalVars.bOKtoEjectBottles & ResGlobalVars.IP_2) {
 				ResGlobalVars.bOKtoEjectBottles = false;
 			}
 		}
